@@ -235,10 +235,10 @@ public class NewBehaviourScript1 : MonoBehaviour
 		Reset ();
 		PlayerPrefs.SetInt ("reload", 1);
 		Time.timeScale = 1;
-		// Only activates loadingPage here. No scene is loaded by this method.
 		menupage1.levelClicked++;
 		Debug.Log ("level clicked :" + menupage1.levelClicked);
 		loadingPage.SetActive(true);
+		StartCoroutine (loadScene ("loadingPage"));
 
 	}
 	
@@ -248,7 +248,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 		Time.timeScale = 1;
 		PlayerPrefs.SetInt ("reload", 1);
 		loadingPage.SetActive(true);
-		
+		StartCoroutine (loadScene ("loadingPage"));
 	}
 
 	public void MoreButtonClicked(){
@@ -257,8 +257,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 
 	/// <summary>
 	/// Name-based dispatch. Case strings must match GameObject names exactly. Unlike the public
-	/// handlers, the next and reload cases load the "loadingPage" scene, and pause leaves
-	/// pauseCollider untouched.
+	/// handlers, pause leaves pauseCollider untouched.
 	/// </summary>
 	private void OnButtonClk (GameObject obj)
 	{
