@@ -169,6 +169,8 @@ namespace UnityEngine
 
 		internal static List<GameObject> scene = new List<GameObject> ();
 		internal static List<Routine> routines = new List<Routine> ();
+		// Kept in double, as the engine does, so that long runs don't drift.
+		static double clock;
 
 		/// <summary>
 		/// Starts the engine afresh: an empty scene, time 0, timeScale 1, no PlayerPrefs and no input.
@@ -180,6 +182,7 @@ namespace UnityEngine
 			PlayerPrefs.values.Clear ();
 			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
+			clock = 0;
 			AudioListener.volume = 1;
 			Application.loadedLevelName = Application.openedURL = null;
 			Input.axes.Clear ();
@@ -194,7 +197,7 @@ namespace UnityEngine
 		public static void Frame (float step)
 		{
 			Time.deltaTime = step * Time.timeScale;
-			Time.time += Time.deltaTime;
+			Time.time = (float)(clock += Time.deltaTime);
 			if (Time.timeScale > 0) {
 				Each ("FixedUpdate");
 			}
