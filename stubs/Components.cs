@@ -77,14 +77,16 @@ namespace UnityEngine
 		public GameObject gameObject;
 	}
 
+	/// <summary>
+	/// Raycast takes every ray as downward, so the direction is not kept.
+	/// </summary>
 	public struct Ray
 	{
-		public Vector3 origin, direction;
+		public Vector3 origin;
 
 		public Ray (Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			this.direction = direction;
 		}
 	}
 
