@@ -413,10 +413,10 @@ public class NewBehaviourScript1 : MonoBehaviour
 	void Update ()
 	{
 
-		// Music follows the "music" preference every frame until the level completes.
+		// Music follows the "music" preference every frame until the level completes, crashes or times out.
 		if (PlayerPrefs.GetInt ("music") == 0 && !first) {
 			musicBg.GetComponent<AudioSource> ().enabled = false;
-		} else if (!first) {
+		} else if (!first && !Crash && !TimeOver) {
 			musicBg.GetComponent<AudioSource> ().enabled = true;
 		}
 
@@ -492,6 +492,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 			
 			StartCoroutine ("timerCount");
 		}  else if (!Crash) {
+			TimeOver = true;
 			if (PlayerPrefs.GetInt ("snd") == 0) {
 				
 				gameOver.GetComponent<AudioSource> ().enabled = false;

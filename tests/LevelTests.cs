@@ -30,10 +30,11 @@ public class LevelTests : GameTest
 	[Fact]
 	public void The_countdown_ticks_each_second_and_times_out_at_zero ()
 	{
+		PlayerPrefs.SetInt ("music", 1);
 		var c = StartLevel ().controller;
 		Run (1.1f);
 		Assert.Equal ("148", c.Timer.text);
-		Run (149);
+		Run (149 + Step);
 		Assert.Equal ("0", c.Timer.text);
 		Assert.True (c.TimeOutPanel.activeSelf && c.GameOverPanel.activeSelf && Sound (c.gameOver));
 		Assert.False (c.radarpanel.activeSelf || Sound (c.musicBg));

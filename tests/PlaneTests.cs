@@ -43,11 +43,12 @@ public class PlaneTests : GameTest
 	[InlineData ("Destory")]
 	public void A_crash_shows_the_crash_panel_and_sounds (string tag)
 	{
+		PlayerPrefs.SetInt ("music", 1);
 		var level = StartLevel ();
 		var c = level.controller;
 		c.plane.SendMessage ("OnCollisionEnter", new Collision { gameObject = new GameObject ("Ground") { tag = tag } });
 		Assert.Equal (tag == "Finish", Engine.scene.Any (o => o.name == "Explosion(Clone)"));
-		Engine.Frame (Step);
+		Run (2 * Step);
 		Assert.True (c.crashPanel.activeSelf && c.GameOverPanel.activeSelf && Sound (c.gameOver));
 		Assert.False (c.radarpanel.activeSelf || Sound (c.musicBg) || PlayerControlers.dead);
 		Assert.Equal (0, Time.timeScale);
