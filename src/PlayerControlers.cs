@@ -125,8 +125,8 @@ public class PlayerControlers : MonoBehaviour
 
 
 
-				// -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-				Screen.sleepTimeout = -1;
+				// Keeps the screen on during play.
+				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 
 				
