@@ -190,13 +190,13 @@ public class NewBehaviourScript1 : MonoBehaviour
 
 	public void CameraBtnClicked(){
 		if (jj == 0) {
-			Cameras2.camera.enabled=true;
-			Cameras1.camera.enabled=false;
+			Cameras2.enabled=true;
+			Cameras1.enabled=false;
 			txtInside.SetActive(true);
 			jj=1;
 		} else if (jj == 1) {
-			Cameras2.camera.enabled=false;
-			Cameras1.camera.enabled=true;
+			Cameras2.enabled=false;
+			Cameras1.enabled=true;
 			txtInside.SetActive(false);
 			jj=0;
 		}
@@ -261,9 +261,9 @@ public class NewBehaviourScript1 : MonoBehaviour
 	/// </summary>
 	private void OnButtonClk (GameObject obj)
 	{
-		Debug.Log (" " + obj.gameObject.name);
+		Debug.Log (" " + obj.name);
 
-		switch (obj.gameObject.name) {
+		switch (obj.name) {
 		case "reset":
 		
 			PlayerPrefs.SetInt ("reset", 1);
@@ -295,13 +295,13 @@ public class NewBehaviourScript1 : MonoBehaviour
 			break;
 		case "CameraBtn":
 			if (jj == 0) {
-				Cameras2.camera.enabled=true;
-				Cameras1.camera.enabled=false;
+				Cameras2.enabled=true;
+				Cameras1.enabled=false;
 				txtInside.SetActive(true);
 				jj=1;
 			} else if (jj == 1) {
-				Cameras2.camera.enabled=false;
-				Cameras1.camera.enabled=true;
+				Cameras2.enabled=false;
+				Cameras1.enabled=true;
 				txtInside.SetActive(false);
 				jj=0;
 			}

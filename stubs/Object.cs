@@ -42,7 +42,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Camera camera { get { return gameObject.camera; } }
 		public Animation animation { get { return gameObject.GetComponent<Animation> (); } }
 
 		public Component GetComponent (Type type)
@@ -105,7 +104,6 @@ namespace UnityEngine
 			Engine.scene.Add (this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public Camera camera { get { return GetComponent<Camera> (); } }
 
