@@ -366,17 +366,15 @@ public class NewBehaviourScript1 : MonoBehaviour
 		
 		data = PlayerPrefs.GetString ("starData");
 		if (data != string.Empty) {
-			char[] delimitter=new char[]{'|'};
-			compData=data.Split(delimitter);
+			compData=data.Split('|');
 			
 			Debug.Log(""+compData.Length);
 		}
 
-		float t = times;
 		// Rating is 1, 2 or 3 by the remaining third of the time. Example: start 150 gives err 50.
 		// Remaining 40 rates "1", 90 rates "2", 120 rates "3". If no branch matches, msg stays
 		// empty.
-		int err = Mathf.RoundToInt (t / 3);
+		int err = Mathf.RoundToInt (times / 3);
 		string msg = string.Empty;
 				if (err >= baseTime) {
 						msg = "1";
@@ -399,8 +397,6 @@ public class NewBehaviourScript1 : MonoBehaviour
 			
 						if (i < compData.Length - 1) {
 								result += "|";
-						} else {
-								result = result;
 						}
 				}
 				
