@@ -19,7 +19,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 	public Text levels;
 	public GameObject PlayBtn;
 	public GameObject pauseBtn;
-	private float baseTime;
+	private float timeLeft;
 	public GameObject cameraView;
 
 	public GameObject MoreGames;
@@ -57,7 +57,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 
 	public GameObject txtInside;
 
-	private float times = 0;
+	private float totalTime = 0;
 	public GameObject soundoffBtn;
 	public GameObject soundonBtn;
 
@@ -98,54 +98,54 @@ public class NewBehaviourScript1 : MonoBehaviour
 
 		// Countdown length in seconds for levels 1 to 9.
 		if (menupage1.levelClicked == 1) {
-			baseTime = 150;
+			timeLeft = 150;
 		} else if (menupage1.levelClicked == 2) {
-			baseTime = 180;
+			timeLeft = 180;
 		} else if (menupage1.levelClicked == 3) {
-			baseTime = 200;
+			timeLeft = 200;
 		} else if (menupage1.levelClicked == 4) {
-			baseTime = 250;
+			timeLeft = 250;
 		} else if (menupage1.levelClicked == 5) {
-			baseTime = 300;
+			timeLeft = 300;
 		} else if (menupage1.levelClicked == 6) {
-			baseTime = 400;
+			timeLeft = 400;
 		} else if (menupage1.levelClicked == 7) {
-			baseTime = 500;
+			timeLeft = 500;
 		} else if (menupage1.levelClicked == 8) {
-			baseTime = 600;
+			timeLeft = 600;
 		} else if (menupage1.levelClicked == 9) {
-			baseTime = 700;
+			timeLeft = 700;
 		}
-		// times keeps the starting length while baseTime counts down. postStarData compares the
+		// totalTime keeps the starting length while timeLeft counts down. postStarData compares the
 		// two.
-		times = baseTime;
+		totalTime = timeLeft;
 		// Started by name, so each tick can start the next one by name.
 		StartCoroutine ("timerCount");
 		levels.text = "Level " + menupage1.levelClicked;
 	}
 
 
-	private void restes(){
-		// The plane is kinematic while it is repositioned so physics cannot move it. timerCount2
+	private void resetPlane(){
+		// The plane is kinematic while it is repositioned so physics cannot move it. releasePlane
 		// releases it after one second of scaled time, so a pause extends this.
 		plane.rigidbody.isKinematic = true;
 		plane.transform.localPosition=new Vector3(4271.53F, 71.7f,4269.81f);
 		plane.transform.rotation=Quaternion.Euler(0,0,0);
-		StartCoroutine("timerCount2");
+		StartCoroutine("releasePlane");
 		
 	}
-	private IEnumerator timerCount2()
+	private IEnumerator releasePlane()
 	{
 		yield return new WaitForSeconds(1);
 		plane.rigidbody.isKinematic = false;
-		StopCoroutine("timerCount2");
+		StopCoroutine("releasePlane");
 	}
 	
 	
 	public void ResetClicked(){
 		
 		PlayerPrefs.SetInt ("reset", 1);
-		restes();
+		resetPlane();
 		Debug.Log ("reset Pressed");
 		
 		PlayerPrefs.SetInt ("PlaneIs", 0);
@@ -186,19 +186,19 @@ public class NewBehaviourScript1 : MonoBehaviour
 	/// 0 means Cameras1 is active and 1 means Cameras2 is active. txtInside is shown only with
 	/// Cameras2.
 	/// </summary>
-	int jj=0;
+	int activeCamera=0;
 
 	public void CameraBtnClicked(){
-		if (jj == 0) {
+		if (activeCamera == 0) {
 			Cameras2.enabled=true;
 			Cameras1.enabled=false;
 			txtInside.SetActive(true);
-			jj=1;
-		} else if (jj == 1) {
+			activeCamera=1;
+		} else if (activeCamera == 1) {
 			Cameras2.enabled=false;
 			Cameras1.enabled=true;
 			txtInside.SetActive(false);
-			jj=0;
+			activeCamera=0;
 		}
 	}
 
@@ -267,7 +267,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 		case "reset":
 		
 			PlayerPrefs.SetInt ("reset", 1);
-			restes();
+			resetPlane();
 			Debug.Log ("reset Pressed");
 			break;
 
@@ -294,16 +294,16 @@ public class NewBehaviourScript1 : MonoBehaviour
 
 			break;
 		case "CameraBtn":
-			if (jj == 0) {
+			if (activeCamera == 0) {
 				Cameras2.enabled=true;
 				Cameras1.enabled=false;
 				txtInside.SetActive(true);
-				jj=1;
-			} else if (jj == 1) {
+				activeCamera=1;
+			} else if (activeCamera == 1) {
 				Cameras2.enabled=false;
 				Cameras1.enabled=true;
 				txtInside.SetActive(false);
-				jj=0;
+				activeCamera=0;
 			}
 			break;
 		case "mainmenuBtn":
@@ -371,26 +371,26 @@ public class NewBehaviourScript1 : MonoBehaviour
 			Debug.Log(""+compData.Length);
 		}
 
-		// Rating is 1, 2 or 3 by the remaining third of the time. Example: start 150 gives err 50.
-		// Remaining 40 rates "1", 90 rates "2", 120 rates "3". If no branch matches, msg stays
+		// Rating is 1, 2 or 3 by the remaining third of the time. Example: start 150 gives third 50.
+		// Remaining 40 rates "1", 90 rates "2", 120 rates "3". If no branch matches, rating stays
 		// empty.
-		int err = Mathf.RoundToInt (times / 3);
-		string msg = string.Empty;
-				if (err >= baseTime) {
-						msg = "1";
-				} else if(err * 2 >= baseTime && err < baseTime) {
-						msg = "2";
-				} else if(err * 3 >= baseTime && err * 2 < baseTime) {
-						msg = "3";
+		int third = Mathf.RoundToInt (totalTime / 3);
+		string rating = string.Empty;
+				if (third >= timeLeft) {
+						rating = "1";
+				} else if(third * 2 >= timeLeft && third < timeLeft) {
+						rating = "2";
+				} else if(third * 3 >= timeLeft && third * 2 < timeLeft) {
+						rating = "3";
 				}
 				
-				// msg will contain the result
+				// rating will contain the result
 
 				string result = string.Empty;
 
 				for (int i = 0; i < compData.Length; i++) {
 						if (i == (menupage1.levelClicked - 1)) {
-								result += msg;
+								result += rating;
 						} else {
 								result += compData [i];
 						}
@@ -405,21 +405,21 @@ public class NewBehaviourScript1 : MonoBehaviour
 		
 	}
 
-	private bool first=false;
+	private bool completed=false;
 	void Update ()
 	{
 
 		// Music follows the "music" preference every frame until the level completes, crashes or times out.
-		if (PlayerPrefs.GetInt ("music") == 0 && !first) {
+		if (PlayerPrefs.GetInt ("music") == 0 && !completed) {
 			musicBg.GetComponent<AudioSource> ().enabled = false;
-		} else if (!first && !Crash && !TimeOver) {
+		} else if (!completed && !Crash && !TimeOver) {
 			musicBg.GetComponent<AudioSource> ().enabled = true;
 		}
 
 
-		// first ensures the completion path runs only once. Afterwards LevelGen.comp is cleared.
-		if (LevelGen.comp&&!first) {
-			first=true;
+		// completed ensures the completion path runs only once. Afterwards LevelGen.comp is cleared.
+		if (LevelGen.comp&&!completed) {
+			completed=true;
 			postStarData();
 			// Stores the number of the level after this one.
 			PlayerPrefs.SetInt ("level", menupage1.levelClicked + 1);
@@ -480,11 +480,11 @@ public class NewBehaviourScript1 : MonoBehaviour
 	/// </summary>
 	private IEnumerator timerCount ()
 	{
-		baseTime--;
-		Timer.text = baseTime.ToString ();
+		timeLeft--;
+		Timer.text = timeLeft.ToString ();
 		yield return new WaitForSeconds (1);
 
-		if (baseTime > 0) {
+		if (timeLeft > 0) {
 			
 			StartCoroutine ("timerCount");
 		}  else if (!Crash) {
