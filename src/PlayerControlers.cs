@@ -38,7 +38,7 @@ public class PlayerControlers : MonoBehaviour
 		/// <summary>
 		/// 1 before the take-off animation plays, 2 after.
 		/// </summary>
-		private int h = 1; // animation trigger;
+		private int takeOffStage = 1; // animation trigger;
 
 		private float sens = 0.075f;
 
@@ -109,9 +109,9 @@ public class PlayerControlers : MonoBehaviour
 				}
 
 
-				if (h == 2) {
+				if (takeOffStage == 2) {
 
-						// The sound setting is applied once, and only after anim has set h to 2.
+						// The sound setting is applied once, and only after anim has set takeOffStage to 2.
 						// Later changes to "snd" are not picked up.
 						if (PlayerPrefs.GetInt ("snd") == 0 && doOnce) {
 								doOnce = false;
@@ -312,14 +312,14 @@ public class PlayerControlers : MonoBehaviour
 		public void anim ()
 		{
 				animation.Play("airplane_animation");
-				h = 2; 
+				takeOffStage = 2; 
 		}
 
 		public void off ()
 		{
 				Anima = true;
 				StartCoroutine ("timerCount2");
-				h = 1;
+				takeOffStage = 1;
 				PlayerPrefs.SetInt ("anima", 0);
 
 				
